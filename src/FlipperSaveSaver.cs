@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using NightTools.NightScript;
+using VelveZo.NightScript;
 
 public class FlipperSaveSaver : MonoBehaviour
 {

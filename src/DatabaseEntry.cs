@@ -1,0 +1,6 @@
+using System;
+
+[Serializable]
+public class DatabaseEntry {
+	public string name;
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using System;
+
+[System.Serializable]
+public class ScheduledChatMessage{
+	public string character = string.Empty;
+	public string message = string.Empty;
+	public DateTime time = DateTime.Now;
+	/// <summary>
+	/// Seconds the sender is shown typing before the message arrives at time.
+	/// </summary>
+	public float typingTime;
+	public ScheduledChatMessage(string chr, string msg, DateTime t, float typing){
+		character = chr;
+		message = msg;
+		time = t;
+		typingTime = typing;
+	}
+}
