@@ -1,5 +1,5 @@
 // Stand-in for the gameplay framework's SaveUtility: counts the saves, unloads and profile deletions
-// asked for (the console game's save system has no part here).
+// asked for; the framework's save files have no part in this game.
 public static class SaveUtility
 {
 	public static int saveCount;

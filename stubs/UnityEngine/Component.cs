@@ -61,14 +61,6 @@ namespace UnityEngine
 		{
 			if(routine != null) PlayerLoop.Stop(routine);
 		}
-
-		public void StopAllCoroutines()
-		{
-			foreach(Coroutine co in PlayerLoop.coroutines.ToArray())
-			{
-				if(co.owner == this) PlayerLoop.Stop(co);
-			}
-		}
 	}
 
 	public class YieldInstruction { }
