@@ -103,11 +103,11 @@ public class FlipperSaveSaver : MonoBehaviour
 		foreach (RecoveryProfile profile in profiles) {
 			// The marker is written before the applicability check, so a profile whose conditions
 			// do not match is not checked again while its marker stays stored.
-			int savesaveslots = PlayerPrefs.GetInt ("savesaver_" + profile.thread +profile.GetHashCode(), 0);
+			int savesaveslots = PlayerPrefs.GetInt ("savesaver_" + profile.thread +profiles.IndexOf(profile), 0);
 			if (savesaveslots > 0) {
 				continue;
 			} else {
-				PlayerPrefs.SetInt ("savesaver_" + profile.thread + profile.GetHashCode(), 1);
+				PlayerPrefs.SetInt ("savesaver_" + profile.thread + profiles.IndexOf(profile), 1);
 				if (IsProfileApplicable (profile)) {
 					if (profile.scriptToStart != null) {
 						profile.scriptToStart.Run ();
