@@ -203,6 +203,7 @@ public class FlipperGameState{
         foreach(ScheduledAlerts sa in alertQueue.queue){
             AndroidLocalNotification.CancelNotification(sa.GetHashCode());
         }
+        AndroidLocalNotification.CancelNotification(8);
     }
 
 }
