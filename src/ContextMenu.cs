@@ -34,8 +34,7 @@ public class ContextMenu : MonoBehaviour
 		_callbacks.Clear();
 		_onCancel = cancelCall;
 		_buttons[0].GetComponentInChildren<Text>().text = b0;
-		// Callbacks are appended only for shown buttons, so a shown button 2 with a hidden button
-		// 1 lands at list index 1.
+		// A hidden button 1 keeps its place in the callbacks, so button 2's stays at index 2.
 		_callbacks.Add(call0);
 		if(!string.IsNullOrEmpty(b1))
 		{
@@ -46,6 +45,7 @@ public class ContextMenu : MonoBehaviour
 		else
 		{
 			_buttons[1].gameObject.SetActive(false);
+			_callbacks.Add(null);
 		}
 
 		if(!string.IsNullOrEmpty(b2))
