@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
+using Profile = FlipperSaveSaver.RecoveryProfile;
 
 public class StartTests : GameTest
 {
@@ -15,5 +18,102 @@ public class StartTests : GameTest
 		Frames(1);
 		Assert.Equal("New sign-in", game.gameState.alertLog.mostRecent.message);
 		Assert.Equal(1, game.gameState.unreadAlerts);
+	}
+
+	[Fact]
+	public void SavedSettingsSilenceTheSoundsAtTheNextStart()
+	{
+		bool saved = new SettingsData { alertSfx = false, music = false, typingSfx = false }.Save(Path.Combine(dataPath, "settings.json"), result => { });
+		Application.Quit();
+		scene = FlipperScene.Build();
+		Frames(1);
+		StaticScriptCommands.QueueAlert("A", "quiet", 0f);
+		Advance(5);
+		Frames(1);
+		StaticScriptCommands.PlayRandomMusic();
+		AudioManager.main.TypeOneCharacter();
+
+		Assert.True(saved);
+		Assert.Equal("quiet", scene.banner.messageText.text);
+		Assert.False(scene.audio.alertSource.isPlaying);
+		Assert.False(scene.audio.musicSource.isPlaying);
+		Assert.False(scene.audio.typingSource.isPlaying);
+	}
+
+	[Theory]
+	[InlineData(null, false)]
+	[InlineData("", false)]
+	[InlineData("{ not json", false)]
+	[InlineData("{\"music\":false}", true)]
+	public void SettingsFallBackToDefaultsUnlessTheFileParses(string json, bool parsed)
+	{
+		string path = Path.Combine(dataPath, "test-settings.json");
+		if(json != null) File.WriteAllText(path, json);
+		bool? loaded = null;
+		SettingsData.Load(path, result => loaded = result);
+		Assert.Equal(parsed, loaded);
+		Assert.Equal(!parsed, FlipperGameManager.settings.music);
+		Assert.True(FlipperGameManager.settings.alertSfx);
+	}
+
+	[Fact]
+	public void TheSaveRecoveryRunsAnApplicableProfilesScriptOnceAcrossStarts()
+	{
+		int runs = 0;
+		for(int start = 0; start < 2; start++)
+		{
+			Application.Quit();
+			scene = FlipperScene.Build();
+			scene.saveSaver.profiles.Add(new Profile { thread = "Darlene", scriptToStart = FlipperScene.ScriptOf("Recover", scene.root, () => runs++) });
+			Frames(1);
+		}
+		Assert.Equal(1, runs);
+	}
+
+	[Fact]
+	public void ARecoveryProfileAppliesOnlyWhenEachOfItsConditionsHolds()
+	{
+		Func<Profile, bool> applies = scene.saveSaver.IsProfileApplicable;
+		game.GetControllerForCharacter("Darlene").log.Add("Darlene", "hi", DateTime.Now);
+		game.GetControllerForCharacter("Darlene").log.Add("Darlene", "bye", DateTime.Now);
+		StaticScriptCommands.QueueNode("Jerry", "Jerry", "later", 60f);
+		VelveZo.NightScript.GlobalVariableManager.main.SetFlag("Met", true);
+
+		Assert.True(applies(new Profile { thread = "Darlene", flagsMustBeTrue = { "Met" }, mustBeMoreMsgsThan = 2, mustBeFewerMsgsThan = 2, mustHaveTexts = { "hi" } }));
+		Assert.True(applies(new Profile { thread = "Jerry", queueMustBeEmpty = false }));
+		Assert.False(applies(new Profile { thread = "Nobody", queueMustBeEmpty = false, choiceMustBeEmpty = false }));
+		Assert.False(applies(new Profile { thread = "Jerry" }));
+		Assert.False(applies(new Profile { thread = "Darlene", allQueuesMustBeEmpty = true }));
+		Assert.False(applies(new Profile { thread = "Darlene", flagsMustBeTrue = { "Other" } }));
+		Assert.False(applies(new Profile { thread = "Darlene", flagsMustBeFalse = { "Met" } }));
+		Assert.False(applies(new Profile { thread = "Darlene", mustBeMoreMsgsThan = 3 }));
+		Assert.False(applies(new Profile { thread = "Darlene", mustBeFewerMsgsThan = 1 }));
+		Assert.False(applies(new Profile { thread = "Darlene", mustHaveTexts = { "h" } }));
+		Assert.False(applies(new Profile { thread = "Darlene", mustNotHaveTexts = { "bye" } }));
+		game.GetControllerForCharacter("Darlene").currentChoice = new ChatChoice("Darlene", "yes", "no", "", DateTime.Now);
+		Assert.False(applies(new Profile { thread = "Darlene" }));
+	}
+
+	[Fact]
+	public void PausingSavesAndWithNotificationsOnSchedulesOneAtTheSoonestEntry()
+	{
+		AndroidLocalNotification.scheduled.Clear();
+		StaticScriptCommands.QueueAlert("A", "sooner", 120f);
+		StaticScriptCommands.PushAlert("A", "pushed later", 300f);
+		Application.SendPause(true);
+		Assert.Contains("pushed later", File.ReadAllText(Path.Combine(dataPath, "gamestate.json")));
+		Assert.Empty(AndroidLocalNotification.scheduled);
+
+		Application.SendPause(false);
+		StoryBoard.RegisterForNotificationsStatic();
+		Application.SendPause(true);
+		Assert.InRange(AndroidLocalNotification.scheduled[8].delay, 119, 120);
+		Application.SendPause(false);
+		Assert.Empty(AndroidLocalNotification.scheduled);
+
+		StaticScriptCommands.QueueNode("Jerry", "Jerry", "soonest", 60f);
+		Application.SendPause(true);
+		Assert.Single(AndroidLocalNotification.scheduled);
+		Assert.InRange(AndroidLocalNotification.scheduled[8].delay, 59, 60);
 	}
 }
