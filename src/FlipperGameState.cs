@@ -191,8 +191,8 @@ public class FlipperGameState{
     }
 
     /// <summary>
-    /// Cancels by each entry's hash code, which only matches notifications that were scheduled with
-    /// that hash as their ID.
+    /// Cancels the one scheduled notification (ID 8), and any scheduled under an entry's hash code
+    /// as its ID.
     /// </summary>
     public void ClearNotifications(){
         foreach(CharacterChatQueue queue in chatQueues){
