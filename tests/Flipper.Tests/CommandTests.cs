@@ -55,17 +55,17 @@ public class CommandTests : GameTest
 	[Fact]
 	public void AnimationCommandsDriveTheCharacterAnimator()
 	{
-		Animator animator = Spawn<NonPlayerCharacter>("Elliot").GetComponent<Animator>();
+		Animator animator = Spawn<NonPlayerCharacter>("Guard").GetComponent<Animator>();
 		Transform mark = Locator(new Vector3(2f, 1f, 0f));
 		float took = 0f;
 		IEnumerator Animate()
 		{
 			float start = Time.time;
-			yield return AnimateCharacter("Elliot", "Upper", "Wave", 0.5f, 1f);
-			TriggerCharacter("Elliot", "Jump", 2);
-			SetAnimatorBool("Elliot", "Sitting", true);
+			yield return AnimateCharacter("Guard", "Upper", "Wave", 0.5f, 1f);
+			TriggerCharacter("Guard", "Jump", 2);
+			SetAnimatorBool("Guard", "Sitting", true);
 			CrossFadeToAnimation(animator, "Base Layer", "Walk", 0.5f);
-			yield return MatchAnimation("Elliot", mark);
+			yield return MatchAnimation("Guard", mark);
 			took = Time.time - start;
 		}
 		Run(data => Animate());
@@ -81,8 +81,8 @@ public class CommandTests : GameTest
 	[Fact]
 	public void AnUnknownAnimatorLayerFallsBackToTheBaseLayer()
 	{
-		Animator animator = Spawn<NonPlayerCharacter>("Elliot").GetComponent<Animator>();
-		Run(data => AnimateCharacter("Elliot", "Legs", "Kneel"));
+		Animator animator = Spawn<NonPlayerCharacter>("Guard").GetComponent<Animator>();
+		Run(data => AnimateCharacter("Guard", "Legs", "Kneel"));
 		Assert.Equal("Kneel", animator.states[0]);
 		CrossFadeToAnimation(animator, "Arms", "Wave");
 		Assert.Equal("Wave", animator.states[0]);
@@ -137,60 +137,60 @@ public class CommandTests : GameTest
 	[Fact]
 	public void CharacterCommandsSpawnWalkTurnLookAndDespawnACharacter()
 	{
-		NonPlayerCharacter elliot = Spawn<NonPlayerCharacter>("Elliot");
+		NonPlayerCharacter guard = Spawn<NonPlayerCharacter>("Guard");
 		Transform door = Locator(new Vector3(3f, 0f, 0f));
 		float took = 0f;
 		IEnumerator Walk()
 		{
 			float start = Time.time;
-			yield return MoveCharacterTo("Elliot", door);
+			yield return MoveCharacterTo("Guard", door);
 			took = Time.time - start;
 		}
-		SetCharMaxSpeed("Elliot", 6f);
+		SetCharMaxSpeed("Guard", 6f);
 		Run(data => Walk());
 		Frames(15);
-		Assert.Equal((door.position, door.forward), (elliot.transform.position, elliot.facing));
+		Assert.Equal((door.position, door.forward), (guard.transform.position, guard.facing));
 		Assert.InRange(took, 0.7f, 1.1f);
-		SpawnCharacter("Elliot", Locator(Vector3.one));
-		Assert.Equal(Vector3.one, GetCharacter("Elliot").transform.position);
-		ParentCharacterTo("Elliot", door);
-		Assert.Equal((false, false, door), (elliot.enabled, elliot.agentRef.enabled, elliot.transform.parent));
-		UnparentCharacter("Elliot");
-		Assert.Equal((true, true, null), (elliot.enabled, elliot.agentRef.enabled, elliot.transform.parent));
-		GameObject hat = FlipperScene.Child("Hat", elliot.gameObject);
-		elliot.gameObject.AddComponent<CharacterProps>().props.Add(hat);
-		EnableProp("Elliot", "Hat", false);
-		LookAt("Elliot", door);
-		Assert.Equal((false, door), (hat.activeSelf, elliot.lookTarget));
-		LockAutoLook("Elliot", true);
-		Assert.Equal((false, null), (elliot.lookAtCurrentSpeaker, elliot.lookTarget));
-		DespawnCharacter("Elliot");
+		SpawnCharacter("Guard", Locator(Vector3.one));
+		Assert.Equal(Vector3.one, GetCharacter("Guard").transform.position);
+		ParentCharacterTo("Guard", door);
+		Assert.Equal((false, false, door), (guard.enabled, guard.agentRef.enabled, guard.transform.parent));
+		UnparentCharacter("Guard");
+		Assert.Equal((true, true, null), (guard.enabled, guard.agentRef.enabled, guard.transform.parent));
+		GameObject hat = FlipperScene.Child("Hat", guard.gameObject);
+		guard.gameObject.AddComponent<CharacterProps>().props.Add(hat);
+		EnableProp("Guard", "Hat", false);
+		LookAt("Guard", door);
+		Assert.Equal((false, door), (hat.activeSelf, guard.lookTarget));
+		LockAutoLook("Guard", true);
+		Assert.Equal((false, null), (guard.lookAtCurrentSpeaker, guard.lookTarget));
+		DespawnCharacter("Guard");
 		Frames(1);
-		Assert.True(GetCharacter("Elliot") == null);
+		Assert.True(GetCharacter("Guard") == null);
 	}
 
 	[Fact]
 	public void FollowingKeepsABandOfOneUnitAroundTheTargetDistance()
 	{
-		NonPlayerCharacter elliot = Spawn<NonPlayerCharacter>("Elliot");
+		NonPlayerCharacter guard = Spawn<NonPlayerCharacter>("Guard");
 		Transform player = Locator(Vector3.one);
-		NPCFollow("Elliot", player, false, 5f);
-		Assert.Equal((player, 4f, 6f, false), (elliot.followTarget, elliot.followMinDist, elliot.followMaxDist, elliot.useWaypoints));
-		SetNPCWalkAhead("Elliot", player, Locator(Vector3.zero), 10f);
-		Assert.Equal((2f, 4f, 10f, true), (elliot.followMinDist, elliot.followMaxDist, elliot.aheadDist, elliot.walkAhead));
-		StopNPCFollow(elliot);
+		NPCFollow("Guard", player, false, 5f);
+		Assert.Equal((player, 4f, 6f, false), (guard.followTarget, guard.followMinDist, guard.followMaxDist, guard.useWaypoints));
+		SetNPCWalkAhead("Guard", player, Locator(Vector3.zero), 10f);
+		Assert.Equal((2f, 4f, 10f, true), (guard.followMinDist, guard.followMaxDist, guard.aheadDist, guard.walkAhead));
+		StopNPCFollow(guard);
 		NPCFollow("Nobody", player);
-		Assert.Null(elliot.followTarget);
+		Assert.Null(guard.followTarget);
 	}
 
 	[Fact]
 	public void DialogueCommandsLoadAPackageAndPlayItsLinesInTurn()
 	{
-		Speaker elliot = Spawn<NonPlayerCharacter>("Elliot").GetComponent<Speaker>();
-		Speaker angela = Spawn<NonPlayerCharacter>("Angela").GetComponent<Speaker>();
-		var hello = new DialogLine { character = "Elliot", text = "Hello, friend.", duration = 1f };
+		Speaker guard = Spawn<NonPlayerCharacter>("Guard").GetComponent<Speaker>();
+		Speaker clerk = Spawn<NonPlayerCharacter>("Clerk").GetComponent<Speaker>();
+		var hello = new DialogLine { character = "Guard", text = "Hello, friend.", duration = 1f };
 		Dialog.AddLine("Intro", "hello", hello);
-		Dialog.AddLine("Intro", "hi", new DialogLine { character = "Angela", text = "Hi.", duration = 1f });
+		Dialog.AddLine("Intro", "hi", new DialogLine { character = "Clerk", text = "Hi.", duration = 1f });
 		ThoughtBubble.wasSpawnedRecently = false;
 		bool loaded = false;
 		List<string> ports = null;
@@ -200,13 +200,13 @@ public class CommandTests : GameTest
 			loaded = hello.isLoaded;
 			yield return PlayLines("Intro", new List<string> { "hello", "hi" }, data);
 			ports = data.firedPorts;
-			yield return UntranslatedDialog(angela, "Bye.\\nSee you.", 0.5f);
+			yield return UntranslatedDialog(clerk, "Bye.\\nSee you.", 0.5f);
 			yield return UnloadDlgPack("Intro");
 		}
 		Run(Talk);
 		Frames(40);
-		Assert.Equal(new[] { "Hello, friend." }, elliot.spokenLines);
-		Assert.Equal(new[] { "Hi.", "Bye.\nSee you." }, angela.spokenLines);
+		Assert.Equal(new[] { "Hello, friend." }, guard.spokenLines);
+		Assert.Equal(new[] { "Hi.", "Bye.\nSee you." }, clerk.spokenLines);
 		Assert.Equal(new[] { "0", "1" }, ports);
 		Assert.Equal((true, false), (loaded, hello.isLoaded));
 	}
@@ -214,10 +214,10 @@ public class CommandTests : GameTest
 	[Fact]
 	public void PlayLinesResumesAtTheStoredLineAndSkipsAMissingOne()
 	{
-		Speaker elliot = Spawn<NonPlayerCharacter>("Elliot").GetComponent<Speaker>();
-		var three = new DialogLine { character = "Elliot", text = "Three.", duration = 0.2f };
-		Dialog.AddLine("Night", "one", new DialogLine { character = "Elliot", text = "One.", duration = 0.2f, isLoaded = true });
-		Dialog.AddLine("Night", "two", new DialogLine { character = "Elliot", text = "Two.", duration = 0.2f, isLoaded = true });
+		Speaker guard = Spawn<NonPlayerCharacter>("Guard").GetComponent<Speaker>();
+		var three = new DialogLine { character = "Guard", text = "Three.", duration = 0.2f };
+		Dialog.AddLine("Night", "one", new DialogLine { character = "Guard", text = "One.", duration = 0.2f, isLoaded = true });
+		Dialog.AddLine("Night", "two", new DialogLine { character = "Guard", text = "Two.", duration = 0.2f, isLoaded = true });
 		Dialog.AddLine("Night", "three", three);
 		ThoughtBubble.wasSpawnedRecently = false;
 		Run(data =>
@@ -226,7 +226,7 @@ public class CommandTests : GameTest
 			return PlayLines("Night", new List<string> { "one", "two", "missing", "three" }, data);
 		});
 		Frames(30);
-		Assert.Equal(new[] { "Two.", "Three." }, elliot.spokenLines);
+		Assert.Equal(new[] { "Two.", "Three." }, guard.spokenLines);
 		Assert.True(three.isLoaded);
 	}
 
