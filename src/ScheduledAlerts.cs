@@ -2,13 +2,22 @@ using UnityEngine;
 using System;
 
 [System.Serializable]
-public class ScheduledAlerts{
+public class ScheduledAlerts : ISerializationCallbackReceiver{
 	public string header = string.Empty;
 	public string message = string.Empty;
 	public DateTime time = DateTime.Now;
+	public string datestring = string.Empty;
 	public ScheduledAlerts(string hdr, string msg, DateTime t){
 		header = hdr;
 		message = msg;
 		time = t;
+	}
+
+	public void OnBeforeSerialize(){
+		datestring = time.ToString();
+	}
+
+	public void OnAfterDeserialize(){
+		time = DateTime.Parse(this.datestring);
 	}
 }

@@ -2,10 +2,11 @@ using UnityEngine;
 using System;
 
 [System.Serializable]
-public class ScheduledChatMessage{
+public class ScheduledChatMessage : ISerializationCallbackReceiver{
 	public string character = string.Empty;
 	public string message = string.Empty;
 	public DateTime time = DateTime.Now;
+	public string datestring = string.Empty;
 	/// <summary>
 	/// Seconds the sender is shown typing before the message arrives at time.
 	/// </summary>
@@ -15,5 +16,13 @@ public class ScheduledChatMessage{
 		message = msg;
 		time = t;
 		typingTime = typing;
+	}
+
+	public void OnBeforeSerialize(){
+		datestring = time.ToString();
+	}
+
+	public void OnAfterDeserialize(){
+		time = DateTime.Parse(this.datestring);
 	}
 }

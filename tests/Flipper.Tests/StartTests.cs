@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Profile = FlipperSaveSaver.RecoveryProfile;
@@ -18,6 +19,30 @@ public class StartTests : GameTest
 		Frames(1);
 		Assert.Equal("New sign-in", game.gameState.alertLog.mostRecent.message);
 		Assert.Equal(1, game.gameState.unreadAlerts);
+	}
+
+	[Fact]
+	public void QueuedAlertsAndMessagesKeepTheirDueTimeAcrossARestart()
+	{
+		DateTime soon = DateTime.Now.AddHours(2);
+		StaticScriptCommands.QueueAlertAtTime("Security", "later", soon.Hour, soon.Minute);
+		StaticScriptCommands.QueueNodeInDays("Jerry", "Jerry", "in two days", 2, 0, 0);
+		DateTime alertDue = game.gameState.alertQueue.first.time;
+		DateTime messageDue = game.GetControllerForCharacter("Jerry").queue.first.time;
+		Application.Quit();
+
+		scene = FlipperScene.Build();
+		Frames(1);
+		CharacterChatController jerry = game.GetControllerForCharacter("Jerry");
+		Assert.Equal(alertDue, game.gameState.alertQueue.first.time, TimeSpan.FromSeconds(1));
+		Assert.Equal(messageDue, jerry.queue.first.time, TimeSpan.FromSeconds(1));
+		Assert.Empty(game.gameState.alertLog.messages);
+		Assert.Empty(jerry.log.messages);
+
+		Advance((messageDue - DateTime.Now).TotalSeconds + 1);
+		Frames(1);
+		Assert.Equal("later", game.gameState.alertLog.mostRecent.message);
+		Assert.Equal("in two days", jerry.log.messages.Single().message);
 	}
 
 	[Fact]
