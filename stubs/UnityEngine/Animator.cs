@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Animator: it keeps the parameters, the state each layer was
-// faded to, the match target and the bones it is given; a cross-fade is a transition for its time.
+// faded to and the match target; a bone is the Transform named after it in the animator's own
+// hierarchy, as an avatar maps it; a cross-fade is a transition for its time.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,7 +25,6 @@ namespace UnityEngine
 	{
 		public List<string> layers = new List<string> { "Base Layer" };
 		public Dictionary<int, string> states = new Dictionary<int, string>();
-		public Dictionary<HumanBodyBones, Transform> bones = new Dictionary<HumanBodyBones, Transform>();
 		public Vector3 matchPosition;
 		public Quaternion matchRotation;
 		public AvatarTarget matchBodyPart;
@@ -89,8 +89,17 @@ namespace UnityEngine
 
 		public Transform GetBoneTransform(HumanBodyBones humanBoneId)
 		{
-			Transform bone;
-			return bones.TryGetValue(humanBoneId, out bone) ? bone : null;
+			return FindBone(transform, humanBoneId.ToString());
+		}
+
+		private static Transform FindBone(Transform parent, string boneName)
+		{
+			foreach(Transform child in parent)
+			{
+				Transform bone = child.name == boneName ? child : FindBone(child, boneName);
+				if(bone != null) return bone;
+			}
+			return null;
 		}
 	}
 }

@@ -47,6 +47,7 @@ public class CommandTests : GameTest
 		prefab.AddComponent<T>().characterID = id;
 		prefab.AddComponent<Animator>().layers.Add("Upper");
 		prefab.AddComponent<Speaker>();
+		FlipperScene.Child("Head", FlipperScene.Child("Body", prefab));
 		CharacterDatabase.main.entries.Add(new CharacterEntry { id = id, name = id, actorPrefab = prefab });
 		SpawnCharacter(id, Locator(Vector3.zero));
 		return (T)GetCharacter(id);
@@ -164,6 +165,8 @@ public class CommandTests : GameTest
 		Assert.Equal((false, door), (hat.activeSelf, guard.lookTarget));
 		LockAutoLook("Guard", true);
 		Assert.Equal((false, null), (guard.lookAtCurrentSpeaker, guard.lookTarget));
+		Transform head = GetCharacterBodyPart("Guard");
+		Assert.Equal(("Head", guard.transform), (head.name, head.parent.parent));
 		DespawnCharacter("Guard");
 		Frames(1);
 		Assert.True(GetCharacter("Guard") == null);
