@@ -49,6 +49,7 @@ public class FlipperScene
 		scene.banner.darleneStart = Add<Script>("DarleneStart", canvas);
 
 		GameObject alertsScreen = Child("AlertsScreen", canvas);
+		manager.alertsScreen = alertsScreen.GetComponent<RectTransform>();
 		ScrollRect scroll = Add<ScrollRect>("AlertScroll", alertsScreen);
 		manager.alertListView = scene.alertList = Add<AlertListView>("Content", scroll.gameObject);
 		scene.alertList.scrollRect = scroll;

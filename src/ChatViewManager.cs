@@ -13,6 +13,13 @@ public class ChatViewManager : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// The chat screen's choice buttons hand the player's pick, 1 to 3, to the open thread.
+	/// </summary>
+	public void MakeChoice(int choice){
+		FlipperGameManager.main.currentCharacterController.MakeChoice(choice);
+	}
+
+	/// <summary>
 	/// Shows the open thread's contact as far as the player knows it; does nothing with no thread open.
 	/// </summary>
 	public void UpdateHeader(){

@@ -33,6 +33,7 @@ public class FlipperGameManager : MonoBehaviour {
 	public ScrollingCredits scrollingCredits;
 	public RectTransform loadingScreen;
 	public RectTransform mainMenuScreen;
+	public RectTransform alertsScreen;
 	public RectTransform creditsScreen;
 	public GameObject statusBar;
 
@@ -164,11 +165,12 @@ public class FlipperGameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Slides screen in from the right (forward) or the left while the current screen slides out the
-	/// other way. The old screen stays active; it hides itself if it needs to.
+	/// other way. The old screen stays active; it hides itself if it needs to. A screen that slides
+	/// in over itself has no old screen.
 	/// </summary>
 	public void TransitionScreens(RectTransform screen, bool forward, float time){
 		screen.gameObject.SetActive(true);
-		StartCoroutine(Slide(screen, currentScreen, new Vector2(forward ? Screen.width : -Screen.width, 0f), time));
+		StartCoroutine(Slide(screen, screen == currentScreen ? null : currentScreen, new Vector2(forward ? Screen.width : -Screen.width, 0f), time));
 		currentScreen = screen;
 	}
 
@@ -195,10 +197,29 @@ public class FlipperGameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows the credits and ends when they have scrolled to the end or were skipped.
+	/// Opening the alert list marks every alert read, so the main menu's badge goes off.
+	/// </summary>
+	public void TransitionToAlertsScreen(){
+		alerts.OnEnter();
+		mainMenuManager.CheckForUnreadAlerts();
+		TransitionScreens(alertsScreen, true, TRANSITION_TIME);
+	}
+
+	/// <summary>
+	/// Opening the unlocked media reads them, so the main menu's badge goes off.
+	/// </summary>
+	public void TransitionToAttachmentsScreen(){
+		attachmentView.hasUnreadAttachments = false;
+		mainMenuManager.CheckForUnreadAttachments();
+		TransitionScreens(attachmentView.GetComponent<RectTransform>(), true, TRANSITION_TIME);
+	}
+
+	/// <summary>
+	/// Shows the credits, bringing the picture back from black, and ends when they have scrolled to the end or were skipped.
 	/// </summary>
 	public IEnumerator TransitionToCreditsScreenAndWait(bool skippable){
 		TransitionScreens(creditsScreen, true, TRANSITION_TIME);
+		ColorCard.FadeToPicture(TRANSITION_TIME);
 		scrollingCredits.SetSkippable(skippable);
 		yield return scrollingCredits.BeginAndWait();
 	}

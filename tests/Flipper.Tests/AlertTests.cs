@@ -80,9 +80,12 @@ public class AlertTests : GameTest
 		Advance(5);
 		Frames(2);
 		scene.alertList.scrollRect.verticalNormalizedPosition = 0.3f;
-		game.alerts.OnEnter();
-		Frames(1);
+		Assert.True(scene.mainMenu.alertBadge.activeSelf);
+		game.TransitionToAlertsScreen();
+		Frames(3);
 		Assert.Equal(0, game.gameState.unreadAlerts);
+		Assert.False(scene.mainMenu.alertBadge.activeSelf);
+		Assert.Same(game.alertsScreen, game.currentScreen);
 		Assert.Equal(new[] { "newer", "older" }, ListedMessages());
 		Assert.Equal(1f, scene.alertList.scrollRect.verticalNormalizedPosition);
 	}

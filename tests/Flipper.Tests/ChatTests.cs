@@ -86,7 +86,8 @@ public class ChatTests : GameTest
 		StaticScriptCommands.QueueNode("Darlene", "Darlene", "hello?", 60f);
 
 		Frames(2);
-		darlene.MakeChoice(pick);
+		scene.chatView.OpenThread("Darlene");
+		scene.chatView.MakeChoice(pick);
 		Frames(2);
 		Assert.Equal(path, thread.GetMetaData<string>("choicePath"));
 		Assert.Equal(new[] { "Now" }, thread.firedPorts);
@@ -106,7 +107,8 @@ public class ChatTests : GameTest
 		Assert.Null(first.GetMetaData<string>("choicePath"));
 		Assert.Single(jerry.queue.queue);
 
-		jerry.MakeChoice(1);
+		scene.chatView.OpenThread("Jerry");
+		scene.chatView.MakeChoice(1);
 		Frames(2);
 		Assert.Equal("A", second.GetMetaData<string>("choicePath"));
 		Assert.Equal("d", jerry.log.messages.Single().message);

@@ -20,6 +20,9 @@ public class ContactTests : GameTest
 		scene = FlipperScene.Build();
 		Frames(1);
 		Assert.True(scene.mainMenu.attachmentBadge.activeSelf);
+		game.TransitionToAttachmentsScreen();
+		Assert.False(scene.mainMenu.attachmentBadge.activeSelf);
+		Assert.False(game.gameState.unreadAttachments);
 	}
 
 	[Fact]

@@ -19,6 +19,7 @@ public class ScreenTests : GameTest
 		YieldHelper.StartCoroutine(StaticScriptCommands.DoEndSequence());
 		Frames(40);
 		Assert.Same(game.creditsScreen, game.currentScreen);
+		Assert.Equal(0f, scene.colorCard.image.color.a);
 		Assert.False(scene.credits.skipButton.gameObject.activeSelf);
 		scene.credits.Skip();
 		Frames(1);
@@ -93,6 +94,10 @@ public class ScreenTests : GameTest
 		Frames(5);
 		Assert.Equal(2, manager.current);
 		Assert.Equal(0f, scanner.fillObject.anchorMax.y);
+
+		manager.storyBoards[2].OnEnter();
+		Frames(3);
+		Assert.Equal(Vector2.zero, ((RectTransform)manager.storyBoards[2].transform).anchoredPosition);
 	}
 
 	[Fact]
