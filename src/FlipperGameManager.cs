@@ -215,7 +215,8 @@ public class FlipperGameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows the credits, bringing the picture back from black, and ends when they have scrolled to the end or were skipped.
+	/// Shows the credits, bringing the picture back from black, and ends when they have scrolled to
+	/// the end or were skipped.
 	/// </summary>
 	public IEnumerator TransitionToCreditsScreenAndWait(bool skippable){
 		TransitionScreens(creditsScreen, true, TRANSITION_TIME);

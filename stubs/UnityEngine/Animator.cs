@@ -89,17 +89,7 @@ namespace UnityEngine
 
 		public Transform GetBoneTransform(HumanBodyBones humanBoneId)
 		{
-			return FindBone(transform, humanBoneId.ToString());
-		}
-
-		private static Transform FindBone(Transform parent, string boneName)
-		{
-			foreach(Transform child in parent)
-			{
-				Transform bone = child.name == boneName ? child : FindBone(child, boneName);
-				if(bone != null) return bone;
-			}
-			return null;
+			return System.Array.Find(GetComponentsInChildren<Transform>(), bone => bone.name == humanBoneId.ToString());
 		}
 	}
 }
