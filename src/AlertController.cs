@@ -51,8 +51,8 @@ public class AlertController{
 		}
 	}
 	/// <summary>
-	/// Records the alert in the log, bumps the unread count, shows the banner and appends it to the
-	/// open list.
+	/// Records the alert in the log, bumps the unread count, shows the banner and puts it at the top
+	/// of the open list.
 	/// </summary>
 	private void ProcessMessage(ScheduledAlerts alert){
 		log.Add(alert.header, alert.message,alert.time);

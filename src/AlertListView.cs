@@ -20,14 +20,14 @@ public class AlertListView : MonoBehaviour, IBeginDragHandler {
 	}
 
 	/// <summary>
-	/// Walks the log backwards so the newest alert becomes the first child.
+	/// Walks the log forwards; each row goes in as the first child, so the newest ends up first.
 	/// </summary>
 	public void Populate(AlertLog log){
 		foreach(AlertView av in alerts){
 			Destroy(av.gameObject);
 		}
 		alerts.Clear();
-		for(int i = log.messages.Count -1; i >= 0; i--){
+		for(int i = 0; i < log.messages.Count; i++){
 			RecordedAlert rc = log.messages[i];
 			AddMessage(rc.header,rc.message,rc.timestamp);
 		}
@@ -39,6 +39,7 @@ public class AlertListView : MonoBehaviour, IBeginDragHandler {
 		newLog.Setup(hdr.ToUpper(),msg,Utilities.TimeSince(time));
 		RectTransform logRT = newLog.GetComponent<RectTransform>();
 		logRT.SetParent(gameObject.transform);
+		logRT.SetAsFirstSibling();
 		logRT.localScale = Vector3.one;
 		alerts.Add(newLog);
 	}

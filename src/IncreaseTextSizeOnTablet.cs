@@ -1,10 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Requires a GridLayoutGroup but reads a Text from the same object, so both must be present.
-/// </summary>
-[RequireComponent(typeof(GridLayoutGroup))]
+[RequireComponent(typeof(Text))]
 public class IncreaseTextSizeOnTablet : MonoBehaviour 
 {
 	public int sizeIncrease = 3;

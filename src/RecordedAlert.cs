@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [System.Serializable]
 public class RecordedAlert : ISerializationCallbackReceiver{
@@ -15,12 +16,13 @@ public class RecordedAlert : ISerializationCallbackReceiver{
 	}
 
 	public void OnBeforeSerialize(){
-		datestring = timestamp.ToString();
+		datestring = timestamp.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public void OnAfterDeserialize(){
-		// Parse uses the current culture, the same one ToString used on save; an empty or
-		// foreign-format string throws here.
-		timestamp = DateTime.Parse(this.datestring);
+		// Written and read in the invariant culture, so a save reads back under any locale; an
+		// empty string leaves the time as it is.
+		if(!string.IsNullOrEmpty(this.datestring))
+			timestamp = DateTime.Parse(this.datestring, CultureInfo.InvariantCulture);
 	}
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [System.Serializable]
 public class RecordedChatMessage : ISerializationCallbackReceiver{
@@ -15,7 +16,7 @@ public class RecordedChatMessage : ISerializationCallbackReceiver{
 	}
 
 	public void OnBeforeSerialize(){
-		datestring = timestamp.ToString();
+		datestring = timestamp.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public void OnAfterDeserialize(){

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [System.Serializable]
 public class ScheduledAlerts : ISerializationCallbackReceiver{
@@ -14,7 +15,7 @@ public class ScheduledAlerts : ISerializationCallbackReceiver{
 	}
 
 	public void OnBeforeSerialize(){
-		datestring = time.ToString();
+		datestring = time.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public void OnAfterDeserialize(){

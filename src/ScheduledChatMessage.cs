@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [System.Serializable]
 public class ScheduledChatMessage : ISerializationCallbackReceiver{
@@ -19,7 +20,7 @@ public class ScheduledChatMessage : ISerializationCallbackReceiver{
 	}
 
 	public void OnBeforeSerialize(){
-		datestring = time.ToString();
+		datestring = time.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public void OnAfterDeserialize(){

@@ -49,17 +49,19 @@ public static class StaticScriptCommands
         DateTime convoTime = convoStart.AddHours(minHours);
         convoTime = convoTime.AddMinutes(minMinutes);
 
-        // The quiet window runs from 22:00 today to 07:00 tomorrow.
-        DateTime sleepStart = new DateTime(convoStart.Year, convoStart.Month, convoStart.Day, 22, 0, 0);
-        DateTime sleepEnd = new DateTime(convoStart.Year, convoStart.Month, convoStart.Day, 7, 0, 0);
+        // The quiet window is the night the message would land in: from 22:00 to 07:00 the next
+        // morning, so a time before 07:00 belongs to the night that began the evening before.
+        DateTime night = convoTime.AddHours(-7);
+        DateTime sleepStart = new DateTime(night.Year, night.Month, night.Day, 22, 0, 0);
+        DateTime sleepEnd = new DateTime(night.Year, night.Month, night.Day, 7, 0, 0);
         sleepEnd = sleepEnd.AddDays(1);
 
-        // A message that would land inside the quiet window is moved to hour:minute on the next
-        // day. For example, at 21:30 with minHours = 1, 22:30 falls in the window, so with hour =
-        // 8 the message goes to 08:00 tomorrow. A time before 22:00 today is kept unchanged.
+        // A message that would land inside the quiet window is moved to hour:minute on the morning
+        // it ends. For example, at 21:30 with minHours = 1, 22:30 falls in the window, so with hour =
+        // 8 the message goes to 08:00 tomorrow. A time from 07:00 to 22:00 is kept unchanged.
         if (convoTime > sleepStart && convoTime < sleepEnd)
         {
-            convoTime = new DateTime(convoStart.Year, convoStart.Month, convoStart.Day, hour, minute, 0);
+            convoTime = new DateTime(night.Year, night.Month, night.Day, hour, minute, 0);
             convoTime = convoTime.AddDays(1);
         }
 
@@ -492,6 +494,7 @@ public static class StaticScriptCommands
         if (animator == null)
             return;
 
+        animator.SetInteger("AnimIndex", animIndex);
         animator.SetTrigger(trigger);
     }
 
@@ -922,7 +925,7 @@ public static class StaticScriptCommands
 	{
 		CharacterEntry entry = CharacterDatabase.main.GetEntry(characterID);
 
-		if(entry == null)
+		if(entry == null || entry.runtimeActor == null)
 		{
 			Debug.LogError("MoveCharacterExactly: Could not find character with ID: " + characterID);
 			yield break;
@@ -1194,7 +1197,7 @@ public static class StaticScriptCommands
 		Actor character = entry.runtimeActor;
         // The looked-at bone is resolved each call, so the target character must be spawned and
         // have an Animator.
-        character.LookAt(GetCharacterBodyPart(characterLookID, HumanBodyBones.Head));
+        character.LookAt(GetCharacterBodyPart(characterLookID, bodyPart));
 	}
 
 	[CommandCategory("Character"), ParamDisplayName("characterID", "Character"), NodeWidth(200), ParameterClassType ("characterID", "CharacterSelectionParameter"), ParamDisplayName("locked", "Auto Off")]

@@ -26,8 +26,13 @@ public class StoryBoard : MonoBehaviour {
 	[SerializeField]
 	private bool buttonNotVisibleOnEnter;
 	public bool isNotificationsScreen;
+	private Coroutine pendingDisable;
 
     public void OnEnter(){
+		// An exit still waiting to hide this screen is called off, so it stays shown.
+		if (pendingDisable != null){
+			StopCoroutine (pendingDisable);
+		}
         gameObject.SetActive(true);
 		if (continueButton != null){
 			continueButton.gameObject.SetActive (!buttonNotVisibleOnEnter);
@@ -52,7 +57,7 @@ public class StoryBoard : MonoBehaviour {
 		if (gameObject.activeInHierarchy == false){
 			return;
 		}
-		StartCoroutine (DisableAfterDelay (1));
+		pendingDisable = StartCoroutine (DisableAfterDelay (1));
 	}
 
 	IEnumerator DoPlayMovie(){

@@ -59,7 +59,8 @@ public static class Utilities{
 
 	/// <summary>
 	/// Picks one of the four neighbours, each with about a 25% chance. An edge falls through to the
-	/// next branch, and (-1, -1) comes back only when no branch applies.
+	/// next branch, the left edge on to its right neighbour, and (-1, -1) comes back only when no
+	/// branch applies.
 	/// </summary>
 	private static Vector2 NearbyCoords(Vector2 pos, char[][] arr){
 		if(pos.x < 0 || pos.y < 0 || pos.x >= arr.Length || pos.y >= (arr[(int)pos.x]).Length){
@@ -75,6 +76,8 @@ public static class Utilities{
 				return new Vector2(pos.x, pos.y+1);
 			}else if((pos.y-1) >= 0){
 				return new Vector2(pos.x, pos.y-1);
+			}else if((pos.y+1) < (arr[(int)pos.x]).Length){
+				return new Vector2(pos.x, pos.y+1);
 			}
 		}
 

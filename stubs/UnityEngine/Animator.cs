@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum HumanBodyBones { Head }
+	public enum HumanBodyBones { Head, Chest }
 
 	public enum AvatarTarget { Root }
 

@@ -41,6 +41,12 @@ namespace UnityEngine
 			if(parent != null) parent._children.Add(this);
 		}
 
+		public void SetAsFirstSibling()
+		{
+			_parent._children.Remove(this);
+			_parent._children.Insert(0, this);
+		}
+
 		public int childCount { get { return _children.Count; } }
 
 		public Transform GetChild(int index) { return _children[index]; }

@@ -75,6 +75,8 @@ public class CommandTests : GameTest
 		Assert.Equal((2, true, true), (animator.GetInteger("AnimIndex"), animator.GetBool("Jump"), animator.GetBool("Sitting")));
 		Assert.InRange(took, 1.45f, 1.75f);
 		Assert.Equal(mark.position, animator.matchPosition);
+		SetTrigger(animator, "Wave", 3);
+		Assert.Equal(3, animator.GetInteger("AnimIndex"));
 		Frames(50);
 		Assert.False(animator.GetBool("Jump"));
 	}
@@ -165,6 +167,9 @@ public class CommandTests : GameTest
 		Assert.Equal((false, door), (hat.activeSelf, guard.lookTarget));
 		LockAutoLook("Guard", true);
 		Assert.Equal((false, null), (guard.lookAtCurrentSpeaker, guard.lookTarget));
+		Transform chest = FlipperScene.Child("Chest", guard.gameObject).transform;
+		LookAtCharacter("Guard", "Guard", HumanBodyBones.Chest);
+		Assert.Same(chest, guard.lookTarget);
 		Transform head = GetCharacterBodyPart("Guard");
 		Assert.Equal(("Head", guard.transform), (head.name, head.parent.parent));
 		DespawnCharacter("Guard");

@@ -95,9 +95,12 @@ public class ScreenTests : GameTest
 		Assert.Equal(2, manager.current);
 		Assert.Equal(0f, scanner.fillObject.anchorMax.y);
 
+		manager.storyBoards[2].OnExit();
 		manager.storyBoards[2].OnEnter();
 		Frames(3);
 		Assert.Equal(Vector2.zero, ((RectTransform)manager.storyBoards[2].transform).anchoredPosition);
+		Frames(10);
+		Assert.True(manager.storyBoards[2].gameObject.activeSelf);
 	}
 
 	[Fact]

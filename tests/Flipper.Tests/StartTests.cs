@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,15 +11,32 @@ public class StartTests : GameTest
 	[Fact]
 	public void TheGameSavesOnQuitAndTheNextStartLoadsIt()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
 		StaticScriptCommands.QueueAlert("Security", "New sign-in", 0f);
 		Advance(5);
 		Frames(1);
+		DateTime received = game.gameState.alertLog.mostRecent.timestamp;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Application.Quit();
 
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		scene = FlipperScene.Build();
+		CultureInfo.CurrentCulture = culture;
 		Frames(1);
 		Assert.Equal("New sign-in", game.gameState.alertLog.mostRecent.message);
+		Assert.Equal(received, game.gameState.alertLog.mostRecent.timestamp, TimeSpan.FromSeconds(1));
 		Assert.Equal(1, game.gameState.unreadAlerts);
+	}
+
+	[Fact]
+	public void ASavedAlertWithoutItsDateStillLoads()
+	{
+		Application.Quit();
+		string save = Path.Combine(dataPath, "gamestate.json");
+		File.WriteAllText(save, File.ReadAllText(save).Replace("\"alertLog\":{\"messages\":[]", "\"alertLog\":{\"messages\":[{\"header\":\"A\",\"message\":\"undated\",\"datestring\":\"\"}]"));
+		scene = FlipperScene.Build();
+		Frames(1);
+		Assert.Equal("undated", game.gameState.alertLog.mostRecent.message);
 	}
 
 	[Fact]
