@@ -56,8 +56,8 @@ public static class StaticScriptCommands
         DateTime sleepEnd = new DateTime(night.Year, night.Month, night.Day, 7, 0, 0);
         sleepEnd = sleepEnd.AddDays(1);
 
-        // A message that would land inside the quiet window is moved to hour:minute on the morning
-        // it ends. For example, at 21:30 with minHours = 1, 22:30 falls in the window, so with hour =
+        // A message that would land inside the quiet window is moved to hour:minute on the next
+        // day. For example, at 21:30 with minHours = 1, 22:30 falls in the window, so with hour =
         // 8 the message goes to 08:00 tomorrow. A time from 07:00 to 22:00 is kept unchanged.
         if (convoTime > sleepStart && convoTime < sleepEnd)
         {
