@@ -20,6 +20,7 @@ public class RecordedChatMessage : ISerializationCallbackReceiver{
 	}
 
 	public void OnAfterDeserialize(){
-		timestamp = DateTime.Parse(this.datestring);
+		if(!string.IsNullOrEmpty(this.datestring))
+			timestamp = DateTime.Parse(this.datestring, CultureInfo.InvariantCulture);
 	}
 }

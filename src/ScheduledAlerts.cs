@@ -19,6 +19,7 @@ public class ScheduledAlerts : ISerializationCallbackReceiver{
 	}
 
 	public void OnAfterDeserialize(){
-		time = DateTime.Parse(this.datestring);
+		if(!string.IsNullOrEmpty(this.datestring))
+			time = DateTime.Parse(this.datestring, CultureInfo.InvariantCulture);
 	}
 }

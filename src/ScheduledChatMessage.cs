@@ -24,6 +24,7 @@ public class ScheduledChatMessage : ISerializationCallbackReceiver{
 	}
 
 	public void OnAfterDeserialize(){
-		time = DateTime.Parse(this.datestring);
+		if(!string.IsNullOrEmpty(this.datestring))
+			time = DateTime.Parse(this.datestring, CultureInfo.InvariantCulture);
 	}
 }

@@ -11,20 +11,33 @@ public class StartTests : GameTest
 	[Fact]
 	public void TheGameSavesOnQuitAndTheNextStartLoadsIt()
 	{
+		// A day past the twelfth, so a date written or read in a day-first culture cannot pass.
 		CultureInfo culture = CultureInfo.CurrentCulture;
+		DateTime received = new DateTime(2026, 1, 31, 15, 0, 0);
+		DateTime due = new DateTime(DateTime.Now.Year + 1, 1, 31, 15, 0, 0);
 		StaticScriptCommands.QueueAlert("Security", "New sign-in", 0f);
-		Advance(5);
+		StaticScriptCommands.QueueNode("Jerry", "Jerry", "hi", 0f);
+		Advance(10);
 		Frames(1);
-		DateTime received = game.gameState.alertLog.mostRecent.timestamp;
+		CharacterChatController jerry = game.GetControllerForCharacter("Jerry");
+		game.gameState.alertLog.mostRecent.timestamp = received;
+		jerry.log.messages.Single().timestamp = received;
+		StaticScriptCommands.QueueAlert("Security", "later", 0f);
+		StaticScriptCommands.QueueNode("Jerry", "Jerry", "later", 0f);
+		game.gameState.alertQueue.first.time = due;
+		jerry.queue.first.time = due;
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Application.Quit();
 
-		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		scene = FlipperScene.Build();
 		CultureInfo.CurrentCulture = culture;
 		Frames(1);
+		jerry = game.GetControllerForCharacter("Jerry");
 		Assert.Equal("New sign-in", game.gameState.alertLog.mostRecent.message);
-		Assert.Equal(received, game.gameState.alertLog.mostRecent.timestamp, TimeSpan.FromSeconds(1));
+		Assert.Equal(received, game.gameState.alertLog.mostRecent.timestamp);
+		Assert.Equal(received, jerry.log.messages.Single().timestamp);
+		Assert.Equal(due, game.gameState.alertQueue.first.time);
+		Assert.Equal(due, jerry.queue.first.time);
 		Assert.Equal(1, game.gameState.unreadAlerts);
 	}
 
