@@ -38,7 +38,7 @@ public class FlipperGameState{
         // Exact type match, so a subclass of Script is refused here.
         if(obj.GetType() != typeof(Script)){ Debug.LogError("Can't add, Not a script!"); return; }
         Script scr = (Script)obj;
-        ScriptState newState = new ScriptState { scriptName = scr.name, nodeID = id, scriptID = ((Script)obj).GetID() };
+        ScriptState newState = new ScriptState { scriptName = scr.name, nodeID = id, scriptID = scr.GetID() };
         if(!scriptStates.Exists(s => s.scriptID == scr.GetID() && s.nodeID == id)){
             scriptStates.Add(newState);            
         }else{ Debug.LogError("Already saved state for " + newState.scriptID + " node " + newState.nodeID); }
